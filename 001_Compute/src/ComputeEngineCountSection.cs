@@ -1,0 +1,56 @@
+using System;
+using System.Security.Permissions;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+
+namespace Compute
+{
+    public partial class ComputeEngineCountSection : IDisposable
+    {
+        private unsafe ComputeEngine.ICECountSection* m_ceCountSection;
+
+
+        /// <summary>
+        /// The field is always null at this point, so the factory is always called.
+        /// </summary>
+        unsafe public ComputeEngineCountSection()
+        {
+            this.m_ceCountSection = null;
+            if (this.m_ceCountSection == null)
+            {
+                ComputeEngine.ICECountSection* ptr1;
+                ptr1 = Compute.ComputeEngineFactory.CreateCECountSection();
+                this.m_ceCountSection = ptr1;
+            }
+        }
+
+        /// <summary>
+        /// The finalizer releases the native object if the caller never disposed it.
+        /// </summary>
+        ~ComputeEngineCountSection()
+        {
+            this.Destroy();
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                this.Destroy();
+            }
+            else
+            {
+                this.Destroy();
+            }
+        }
+        /// <summary>
+        /// Suppressing the finalizer prevents a second release.
+        /// </summary>
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,112 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using ComputeEngine;
+using System.Security.Permissions;
+
+
+namespace Compute
+{
+    public partial class ComputeEngineFCSRead : IFCSRead, IDisposable
+    {
+        /// <summary>
+        /// These handles are public, so outside code can change them; CloseFCSFile only acts on
+        /// non-null ones.
+        /// </summary>
+        public unsafe ComputeEngine.ICEFCSWriteRead* m_ceFCSWriteRead;
+        public unsafe ComputeEngine.ICESegmentSection* m_ceSegmentSection;
+        public unsafe void* m_hFile;
+        public unsafe void* m_hFileMapping;
+
+        public uint m_SystemSize;
+
+        ~ComputeEngineFCSRead()
+        {
+            Destroy();
+        }
+
+
+        unsafe public override void CloseFCSFile()
+        {
+            // The mapping is closed before the file handle it was created from.
+            if (m_hFileMapping != null)
+            {
+                void* fileMapping = m_hFileMapping;
+                NativeMethods.CloseHandle(fileMapping);
+                m_hFileMapping = null;
+            }
+            if (m_hFile != null)
+            {
+                void* file = m_hFile;
+                NativeMethods.CloseHandle(file);
+                m_hFile = null;
+            }
+        }
+
+        /// <summary>
+        /// Rounds up to the next multiple of systemSize, for example 5000 with 4096 gives 8192 and
+        /// 8192 stays 8192; systemSize must not be zero.
+        /// </summary>
+        private UInt32 CalcSize(UInt32 sizeIn, UInt32 systemSize)
+        {
+
+            if (sizeIn % systemSize == 0)
+            {
+                return sizeIn;
+            }
+            else
+            {
+                return (sizeIn / systemSize + 1) * systemSize;
+            }
+        }
+
+        /// <summary>
+        /// Aligns the read start down to a multiple of systemSize and splits it into high and low
+        /// 32-bit halves. For example, start 5000, end 9000 and size 4096 give position 4096,
+        /// offset 904 and read size 4904.
+        /// </summary>
+        unsafe private void CalcOffset(long readStart, long readEnd, UInt32 systemSize, UInt32* positionHigh, UInt32* postionLow, UInt32* offset, UInt32* readSize)
+        {
+            long temporary;
+            if (readStart % systemSize == 0)
+            {
+                *positionHigh = (UInt32)((readStart >> 32) & 0xFFFFFFFFU);
+                *postionLow = (UInt32)((readStart >> 0) & 0xFFFFFFFFU);
+                *offset = 0;
+                *readSize = (UInt32)(readEnd - readStart);
+            }
+            else
+            {
+                // This is the aligned base; the part cut off from readStart becomes the offset
+                // inside the mapped view.
+                temporary = (readStart / systemSize) * systemSize;
+                *positionHigh = (UInt32)(temporary >> 32);
+                *postionLow = (UInt32)(temporary >> 0);
+                // The read size covers the offset bytes as well, so the view still reaches
+                // readEnd.
+                temporary = readStart - temporary;
+                *offset = (UInt32)temporary;
+                *readSize = (UInt32)(temporary - readStart + readEnd);
+            }
+
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                Destroy();
+            }
+            else
+            {
+                Destroy();
+            }
+        }
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

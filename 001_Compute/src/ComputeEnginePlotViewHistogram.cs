@@ -1,0 +1,48 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Security.Permissions;
+using ComputeEngine;
+
+namespace Compute
+{
+	public partial class ComputeEnginePlotViewHistogram : IDisposable
+	{
+		/// <summary>
+		/// Pointer to the native histogram view, released through Destroy.
+		/// </summary>
+		private unsafe CEPlotViewHistogram* m_cePlotViewHistogram;
+
+		private void ReleaseOnDispose()
+		{
+			this.Destroy();
+		}
+
+		private void ReleaseOnFinalize()
+		{
+			this.Destroy();
+		}
+
+		/// <summary>
+		/// Both branches call Destroy, so disposal and finalization take the same release path.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				this.Destroy();
+			}
+			else
+			{
+				this.Destroy();
+			}
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

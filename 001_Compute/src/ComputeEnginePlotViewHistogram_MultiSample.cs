@@ -1,0 +1,48 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Security.Permissions;
+using ComputeEngine;
+
+namespace Compute
+{
+	public partial class ComputeEnginePlotViewHistogram_MultiSample : IDisposable
+	{
+		/// <summary>
+		/// Pointer to the native multi-sample histogram view, released through Destroy.
+		/// </summary>
+		private unsafe CEPlotViewHistogram_MultiSample* m_cePlotViewHistogram_MultiSample;
+
+		private void ReleaseOnDispose()
+		{
+			this.Destroy();
+		}
+
+		private void ReleaseOnFinalize()
+		{
+			this.Destroy();
+		}
+
+		/// <summary>
+		/// Both branches call Destroy, so disposal and finalization take the same release path.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				this.Destroy();
+			}
+			else
+			{
+				this.Destroy();
+			}
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

@@ -1,0 +1,85 @@
+using ComputeEngine;
+
+using std;
+
+using System;
+
+using System.Runtime.CompilerServices;
+
+using System.Runtime.ExceptionServices;
+
+using System.Runtime.InteropServices;
+
+using System.Security;
+
+namespace Compute
+{
+	public class VListEventSection : System.IDisposable
+	{
+		/// <summary>
+		/// No code shown sets this field, so it stays null unless something assigns it.
+		/// </summary>
+		private unsafe m* m_Vector;
+
+		~VListEventSection()
+		{
+			DestroyOnFinalize();
+		}
+
+		/// <summary>
+		/// The field is nulled after the native teardown and delete, so repeated calls do nothing.
+		/// </summary>
+		private unsafe void Destroy()
+		{
+			m* ptr = m_Vector;
+			if (null != ptr)
+			{
+				m* vector = (m*)ptr;
+				Module1.cns(vector);
+				Module1.delete((void*)vector);
+				m_Vector = (m*)null;
+			}
+		}
+
+		private void DestroyOnFinalize()
+		{
+			Destroy();
+		}
+
+		private void DestroyUnmanaged()
+		{
+			Destroy();
+		}
+
+		public unsafe void Clear()
+		{
+			// Clear passes the vector unchecked, so it needs a vector that is still alive, unlike
+			// Destroy.
+			Module1.ckm(m_Vector);
+		}
+
+		public unsafe m* GetVector()
+		{
+			return m_Vector;
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				Destroy();
+			}
+			else
+			{
+				DestroyUnmanaged();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			System.GC.SuppressFinalize(this);
+		}
+	}
+}
