@@ -21,6 +21,15 @@ public partial class ComputeEngineBinConstructor : IDisposable
         this.m_ceBinConstructor = ptr1;
     }
 
+    unsafe private void Destroy()
+    {
+        if (this.m_ceBinConstructor != null)
+        {
+            Compute.NativeMethods.Delete(this.m_ceBinConstructor);
+            this.m_ceBinConstructor = null;
+        }
+    }
+
     ~ComputeEngineBinConstructor()
     {
         this.Destroy();

@@ -21,6 +21,15 @@ namespace Compute
             this.m_ceCompensation = ptr1;
         }
 
+        unsafe private void Destroy()
+        {
+            if (this.m_ceCompensation != null)
+            {
+                NativeMethods.Delete(this.m_ceCompensation);
+                this.m_ceCompensation = null;
+            }
+        }
+
         /// <summary>
         /// The finalizer frees the native object if Dispose was never called.
         /// </summary>

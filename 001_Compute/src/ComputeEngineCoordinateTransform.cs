@@ -6,6 +6,12 @@ using System.Security.Permissions;
 
 namespace Compute
 {
+    public enum CoordinateType
+    {
+        Horizontal,
+        Vertical
+    }
+
     /// <summary>
     /// Frees the native transform with Delete alone, and nulls the field so a repeat call does
     /// nothing.

@@ -35,6 +35,15 @@ namespace Compute
 			DestroyOnFinalize();
 		}
 
+		private unsafe void Destroy()
+		{
+			if (this.m_ceCoordinateTransformerX != null)
+			{
+				NativeMethods.Delete(this.m_ceCoordinateTransformerX);
+				this.m_ceCoordinateTransformerX = null;
+			}
+		}
+
 		private void DestroyOnFinalize()
 		{
 			Destroy();

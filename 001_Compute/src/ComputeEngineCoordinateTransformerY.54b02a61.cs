@@ -35,6 +35,15 @@ namespace Compute
 			DestroyOnFinalize();
 		}
 
+		private unsafe void Destroy()
+		{
+			if (this.m_ceCoordinateTransformerY != null)
+			{
+				NativeMethods.Delete(this.m_ceCoordinateTransformerY);
+				this.m_ceCoordinateTransformerY = null;
+			}
+		}
+
 		private void DestroyOnFinalize()
 		{
 			Destroy();

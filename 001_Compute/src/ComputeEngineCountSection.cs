@@ -24,6 +24,15 @@ namespace Compute
             }
         }
 
+        unsafe private void Destroy()
+        {
+            if (this.m_ceCountSection != null)
+            {
+                NativeMethods.Delete(this.m_ceCountSection);
+                this.m_ceCountSection = null;
+            }
+        }
+
         /// <summary>
         /// The finalizer releases the native object if the caller never disposed it.
         /// </summary>

@@ -23,6 +23,15 @@ namespace Compute
             }
         }
 
+        unsafe private void Destroy()
+        {
+            if (this.m_ceCustomSignal != null)
+            {
+                NativeMethods.Delete(this.m_ceCustomSignal);
+                this.m_ceCustomSignal = null;
+            }
+        }
+
         /// <summary>
         /// This backs up Dispose when the caller forgets it.
         /// </summary>

@@ -23,6 +23,15 @@ namespace Compute
 			}
 		}
 
+		private unsafe void Destroy()
+		{
+			if (this.m_ceEventSection != null)
+			{
+				NativeMethods.Delete(this.m_ceEventSection);
+				this.m_ceEventSection = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

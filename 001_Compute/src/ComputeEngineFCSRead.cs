@@ -20,6 +20,52 @@ namespace Compute
 
         public uint m_SystemSize;
 
+        unsafe public ComputeEngineFCSRead()
+        {
+            m_SystemSize = NativeMethods.GetAllocationGranularity();
+            m_ceFCSWriteRead = ComputeEngineFactory.CreateCEFCSWriteRead();
+        }
+
+        unsafe private void Destroy()
+        {
+            CloseFCSFile();
+            if (m_ceFCSWriteRead != null)
+            {
+                NativeMethods.Delete(m_ceFCSWriteRead);
+                m_ceFCSWriteRead = null;
+            }
+            if (m_ceSegmentSection != null)
+            {
+                NativeMethods.Delete(m_ceSegmentSection);
+                m_ceSegmentSection = null;
+            }
+        }
+
+        public override void OpenFCSFile(string fileName, OpenFileMode openMode)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override UInt64 GetFileLength()
+        {
+            throw new NotImplementedException();
+        }
+
+        public override void ReadFCSHead(ref byte[] headBuffer, UInt64 headLength)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override void ReadFCSText(ref byte[] textBuffer, UInt64 textLength, UInt64 textOffset)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override void ReadFCSData(ref VListEventSection listEventSection, ref FCSPara fcsPara)
+        {
+            throw new NotImplementedException();
+        }
+
         ~ComputeEngineFCSRead()
         {
             Destroy();

@@ -7,6 +7,10 @@ using ComputeEngine;
 
 namespace Compute
 {
+	public interface IFCSWriteRead
+	{
+	}
+
 	public partial class ComputeEngineFCSWriteRead : IFCSWriteRead, IDisposable
 	{
 		/// <summary>
@@ -27,6 +31,30 @@ namespace Compute
 			if (this.m_pFileStreamFCS == null)
 			{
 				throw new IOException("Currently no FCS file is opened.");
+			}
+		}
+
+		private unsafe void Destroy()
+		{
+			if (this.m_ceFCSWriteRead != null)
+			{
+				NativeMethods.Delete(this.m_ceFCSWriteRead);
+				this.m_ceFCSWriteRead = null;
+			}
+			if (this.m_ceSegmentSection != null)
+			{
+				NativeMethods.Delete(this.m_ceSegmentSection);
+				this.m_ceSegmentSection = null;
+			}
+			if (this.m_pFileStreamFCS != null)
+			{
+				NativeMethods.Delete(this.m_pFileStreamFCS);
+				this.m_pFileStreamFCS = null;
+			}
+			if (this.m_pFileStreamFCSBak != null)
+			{
+				NativeMethods.Delete(this.m_pFileStreamFCSBak);
+				this.m_pFileStreamFCSBak = null;
 			}
 		}
 

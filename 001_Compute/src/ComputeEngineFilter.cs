@@ -14,6 +14,20 @@ namespace Compute
 		private unsafe CEFilter* m_ceFilter;
 		private unsafe CEFilterSection* m_ceFilterSection;
 
+		private unsafe void Destroy()
+		{
+			if (this.m_ceFilter != null)
+			{
+				NativeMethods.Delete(this.m_ceFilter);
+				this.m_ceFilter = null;
+			}
+			if (this.m_ceFilterSection != null)
+			{
+				NativeMethods.Delete(this.m_ceFilterSection);
+				this.m_ceFilterSection = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -23,6 +23,20 @@ namespace Compute
 			}
 		}
 
+		private unsafe void Destroy()
+		{
+			if (this.m_ceFilterSection != null)
+			{
+				NativeMethods.Delete(this.m_ceFilterSection);
+				this.m_ceFilterSection = null;
+			}
+		}
+
+		public unsafe void ReleaseListSection(VListFilterSection listSection)
+		{
+			NativeMethods.ReleaseListSection(this.m_ceFilterSection, listSection.GetVector());
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

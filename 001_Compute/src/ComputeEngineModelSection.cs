@@ -23,6 +23,15 @@ namespace Compute
 			}
 		}
 
+		private unsafe void Destroy()
+		{
+			if (this.m_ceModelSection != null)
+			{
+				NativeMethods.Delete(this.m_ceModelSection);
+				this.m_ceModelSection = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

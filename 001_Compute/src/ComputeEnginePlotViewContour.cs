@@ -13,6 +13,15 @@ namespace Compute
 		/// </summary>
 		private unsafe CEPlotViewContour* m_cePlotViewContour;
 
+		private unsafe void Destroy()
+		{
+			if (this.m_cePlotViewContour != null)
+			{
+				NativeMethods.Delete(this.m_cePlotViewContour);
+				this.m_cePlotViewContour = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

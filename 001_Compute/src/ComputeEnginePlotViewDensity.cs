@@ -13,6 +13,15 @@ namespace Compute
 		/// </summary>
 		private unsafe CEPlotViewDensity* m_cePlotViewDensity;
 
+		private unsafe void Destroy()
+		{
+			if (this.m_cePlotViewDensity != null)
+			{
+				NativeMethods.Delete(this.m_cePlotViewDensity);
+				this.m_cePlotViewDensity = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

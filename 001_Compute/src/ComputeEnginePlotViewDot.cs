@@ -13,6 +13,15 @@ namespace Compute
 		/// </summary>
 		private unsafe CEPlotViewDot* m_cePlotViewDot;
 
+		private unsafe void Destroy()
+		{
+			if (this.m_cePlotViewDot != null)
+			{
+				NativeMethods.Delete(this.m_cePlotViewDot);
+				this.m_cePlotViewDot = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -13,6 +13,15 @@ namespace Compute
 		/// </summary>
 		private unsafe CEPlotViewDot_MultiSample* m_cePlotViewDot_MultiSample;
 
+		private unsafe void Destroy()
+		{
+			if (this.m_cePlotViewDot_MultiSample != null)
+			{
+				NativeMethods.Delete(this.m_cePlotViewDot_MultiSample);
+				this.m_cePlotViewDot_MultiSample = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -13,6 +13,15 @@ namespace Compute
 		/// </summary>
 		private unsafe CEPlotViewHistogram* m_cePlotViewHistogram;
 
+		private unsafe void Destroy()
+		{
+			if (this.m_cePlotViewHistogram != null)
+			{
+				NativeMethods.Delete(this.m_cePlotViewHistogram);
+				this.m_cePlotViewHistogram = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

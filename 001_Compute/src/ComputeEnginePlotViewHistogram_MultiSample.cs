@@ -13,6 +13,15 @@ namespace Compute
 		/// </summary>
 		private unsafe CEPlotViewHistogram_MultiSample* m_cePlotViewHistogram_MultiSample;
 
+		private unsafe void Destroy()
+		{
+			if (this.m_cePlotViewHistogram_MultiSample != null)
+			{
+				NativeMethods.Delete(this.m_cePlotViewHistogram_MultiSample);
+				this.m_cePlotViewHistogram_MultiSample = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

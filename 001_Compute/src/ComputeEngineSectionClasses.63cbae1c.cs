@@ -7,6 +7,11 @@ namespace Compute
 {
 	public class EventSection : EventSectionBase, IDisposable
 	{
+		public EventSection(int capacity)
+		{
+			Capacity = capacity;
+		}
+
 		~EventSection()
 		{
 			DestroyOnFinalize();

@@ -17,9 +17,40 @@ namespace Compute
 	public class VListFilterSection : System.IDisposable
 	{
 		/// <summary>
-		/// No code shown sets this field, so it stays null unless something assigns it.
+		/// Made by the constructor; null once the list is disposed.
 		/// </summary>
 		private unsafe s* m_Vector;
+
+		public unsafe VListFilterSection()
+		{
+			m_Vector = Module1.ConstructSectionVector((s*)Module1.@new(24UL));
+		}
+
+		public unsafe void Add(FilterSection section)
+		{
+			Module1.AddSectionVector(m_Vector, section.Section);
+		}
+
+		public unsafe void Remove(FilterSection section)
+		{
+			Module1.RemoveSectionVector(m_Vector, section.Section);
+		}
+
+		public unsafe int Count
+		{
+			get
+			{
+				return Module1.GetSectionVectorCount(m_Vector);
+			}
+		}
+
+		public unsafe int Capacity
+		{
+			get
+			{
+				return Module1.GetSectionVectorCapacity(m_Vector);
+			}
+		}
 
 		~VListFilterSection()
 		{

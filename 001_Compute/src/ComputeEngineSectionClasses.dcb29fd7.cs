@@ -17,9 +17,40 @@ namespace Compute
 	public class VListCountSection : System.IDisposable
 	{
 		/// <summary>
-		/// No code shown sets this field, so it stays null unless something assigns it.
+		/// Made by the constructor; null once the list is disposed.
 		/// </summary>
 		private unsafe w* m_Vector;
+
+		public unsafe VListCountSection()
+		{
+			m_Vector = Module1.ConstructSectionVector((w*)Module1.@new(24UL));
+		}
+
+		public unsafe void Add(CountSection section)
+		{
+			Module1.AddSectionVector(m_Vector, section.Section);
+		}
+
+		public unsafe void Remove(CountSection section)
+		{
+			Module1.RemoveSectionVector(m_Vector, section.Section);
+		}
+
+		public unsafe int Count
+		{
+			get
+			{
+				return Module1.GetSectionVectorCount(m_Vector);
+			}
+		}
+
+		public unsafe int Capacity
+		{
+			get
+			{
+				return Module1.GetSectionVectorCapacity(m_Vector);
+			}
+		}
 
 		~VListCountSection()
 		{

@@ -23,6 +23,15 @@ namespace Compute
 			}
 		}
 
+		private unsafe void Destroy()
+		{
+			if (this.m_ceSegmentSection != null)
+			{
+				NativeMethods.Delete(this.m_ceSegmentSection);
+				this.m_ceSegmentSection = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -23,6 +23,20 @@ namespace Compute
 			}
 		}
 
+		private unsafe void Destroy()
+		{
+			if (this.m_ceSignalSection != null)
+			{
+				NativeMethods.Delete(this.m_ceSignalSection);
+				this.m_ceSignalSection = null;
+			}
+		}
+
+		public unsafe void ReleaseListSectionShare(VListSignalSection listSection)
+		{
+			NativeMethods.ReleaseListSectionShare(this.m_ceSignalSection, listSection.GetVector());
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -13,6 +13,15 @@ namespace Compute
 		/// </summary>
 		private unsafe CEStatisticsSignalSection* m_ceStatisticsSignalSection;
 
+		private unsafe void Destroy()
+		{
+			if (this.m_ceStatisticsSignalSection != null)
+			{
+				NativeMethods.Delete(this.m_ceStatisticsSignalSection);
+				this.m_ceStatisticsSignalSection = null;
+			}
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

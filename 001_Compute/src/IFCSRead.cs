@@ -3,6 +3,12 @@ using Compute;
 
 namespace Compute
 {
+public enum OpenFileMode
+{
+    Read,
+    ReadWrite
+}
+
 /// <summary>
 /// Abstract reader contract; CloseFCSFile must be callable even when nothing is open.
 /// </summary>

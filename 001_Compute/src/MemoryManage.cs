@@ -3,6 +3,8 @@ using System.Security.Permissions;
 
 namespace Compute
 {
+	public delegate void OutOfManage();
+
 	/// <summary>
 	/// Static pass-through to the native memory manager; every call acts on process-wide native
 	/// state.

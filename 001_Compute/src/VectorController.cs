@@ -28,6 +28,37 @@ namespace Compute
             }
         }
 
+        unsafe public VListModelSection()
+        {
+            m_Vector = NativeMethods.ConstructModelVector((std.ModelVectorHandle*)NativeMethods.New(24));
+        }
+
+        unsafe public void Add(ModelSection section)
+        {
+            NativeMethods.PushBackModelVector(m_Vector, section.Section);
+        }
+
+        unsafe public void Remove(ModelSection section)
+        {
+            NativeMethods.RemoveModelVector(m_Vector, section.Section);
+        }
+
+        unsafe public int Count
+        {
+            get
+            {
+                return NativeMethods.GetModelVectorCount(m_Vector);
+            }
+        }
+
+        unsafe public int Capacity
+        {
+            get
+            {
+                return NativeMethods.GetModelVectorCapacity(m_Vector);
+            }
+        }
+
         ~VListModelSection()
         {
             Destroy();
@@ -95,6 +126,11 @@ namespace Compute
             }
         }
 
+
+        unsafe public VListSegmentSection()
+        {
+            m_Vector = NativeMethods.ConstructSegmentVector((std.SegmentVectorHandle*)NativeMethods.New(24));
+        }
 
         //Postcondition:Clear the mySection.
         unsafe public void Clear()

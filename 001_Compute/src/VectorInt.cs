@@ -50,6 +50,15 @@ namespace Compute
             m_Vector = ptr1;
         }
 
+        public VListInt() : this(0)
+        {
+        }
+
+        unsafe public void Add(int value)
+        {
+            NativeMethods.PushBackIntVector(m_Vector, value);
+        }
+
         /// <summary>
         /// Releases the vector if Dispose was never called, and runs only once.
         /// </summary>
@@ -288,6 +297,22 @@ namespace Compute
                 }
             }
             m_Vector = ptr1;
+        }
+
+        unsafe public VListBool(int capacity)
+        {
+            m_Vector = NativeMethods.ConstructBoolVector((std.BoolVectorHandle*)NativeMethods.New(32), (ulong)capacity);
+        }
+
+        unsafe private void Destroy()
+        {
+            if (m_Vector != null)
+            {
+                std.BoolVectorHandle* vector = m_Vector;
+                NativeMethods.DestroyBoolVector(vector);
+                NativeMethods.Delete(vector);
+                m_Vector = null;
+            }
         }
 
         ~VListBool()
