@@ -41,29 +41,79 @@ namespace Compute
             }
         }
 
-        public override void OpenFCSFile(string fileName, OpenFileMode openMode)
+        /// <summary>
+        /// Closes any open file first; a missing file throws the .NET exception.
+        /// </summary>
+        unsafe public override void OpenFCSFile(string fileName, OpenFileMode openMode)
         {
-            throw new NotImplementedException();
+            CloseFCSFile();
+            m_hFile = NativeMethods.CreateFile(fileName, openMode == OpenFileMode.ReadWrite);
+            m_hFileMapping = NativeMethods.CreateFileMapping(m_hFile);
         }
 
-        public override UInt64 GetFileLength()
+        unsafe public override UInt64 GetFileLength()
         {
-            throw new NotImplementedException();
+            return NativeMethods.GetFileSize(m_hFile);
         }
 
         public override void ReadFCSHead(ref byte[] headBuffer, UInt64 headLength)
         {
-            throw new NotImplementedException();
+            ReadFCSText(ref headBuffer, headLength, 0);
         }
 
-        public override void ReadFCSText(ref byte[] textBuffer, UInt64 textLength, UInt64 textOffset)
+        /// <summary>
+        /// A null or too short buffer is replaced by one of textLength bytes.
+        /// </summary>
+        unsafe public override void ReadFCSText(ref byte[] textBuffer, UInt64 textLength, UInt64 textOffset)
         {
-            throw new NotImplementedException();
+            if (textBuffer == null || (UInt64)textBuffer.Length < textLength)
+            {
+                textBuffer = new byte[textLength];
+            }
+            UInt32 offset;
+            byte* view = MapView((long)textOffset, (long)(textOffset + textLength), &offset);
+            Marshal.Copy((IntPtr)(view + offset), textBuffer, 0, (int)textLength);
+            NativeMethods.UnmapViewOfFile(view);
         }
 
-        public override void ReadFCSData(ref VListEventSection listEventSection, ref FCSPara fcsPara)
+        /// <summary>
+        /// Appends the events of DataStartPos..DataEndPos (both inclusive) to the list, or to a new
+        /// list where it is null.
+        /// </summary>
+        unsafe public override void ReadFCSData(ref VListEventSection listEventSection, ref FCSPara fcsPara)
         {
-            throw new NotImplementedException();
+            if (listEventSection == null)
+            {
+                listEventSection = new VListEventSection();
+            }
+            long readEnd = (long)fcsPara.DataEndPos + 1;
+            UInt32 offset;
+            byte* view = MapView((long)fcsPara.DataStartPos, readEnd, &offset);
+            try
+            {
+                FCSIntParFormat format = fcsPara.IntParFormat;
+                NativeMethods.ReadFCSData(m_ceFCSWriteRead, view + offset, (UInt64)(readEnd - (long)fcsPara.DataStartPos), listEventSection.GetVector(),
+                    fcsPara.GetMode(), fcsPara.GetType(), fcsPara.IsPositiveOrder(), fcsPara.Par, fcsPara.PnB, fcsPara.Place,
+                    format == null ? null : format.ParScaling.GetVector(), format == null ? null : format.LogFlag.GetVector(),
+                    format == null ? null : format.LogZero.GetVector(), format == null ? null : format.LogZeroScaling.GetVector(),
+                    format == null ? null : format.ParRange.GetVector());
+            }
+            finally
+            {
+                NativeMethods.UnmapViewOfFile(view);
+            }
+        }
+
+        /// <summary>
+        /// Maps readStart..readEnd from an aligned position; offset is where readStart lies in the view.
+        /// </summary>
+        unsafe private byte* MapView(long readStart, long readEnd, UInt32* offset)
+        {
+            UInt32 positionHigh, positionLow, readSize;
+            CalcOffset(readStart, readEnd, m_SystemSize, &positionHigh, &positionLow, offset, &readSize);
+            long position = ((long)positionHigh << 32) | positionLow;
+            UInt32 viewSize = (UInt32)Math.Min(CalcSize(readSize, m_SystemSize), (long)GetFileLength() - position);
+            return NativeMethods.MapViewOfFile(m_hFileMapping, positionHigh, positionLow, viewSize);
         }
 
         ~ComputeEngineFCSRead()
