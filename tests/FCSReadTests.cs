@@ -134,6 +134,8 @@ namespace Tests
             Assert.Throws<NotSupportedException>(() => m_Reader.ReadFCSData(ref list, ref para));
             para = Para("I", "1,2,3,4", 1, 16, 4, 100, 7);
             Assert.Throws<InvalidDataException>(() => m_Reader.ReadFCSData(ref list, ref para));
+            para = Para("I", "1,2,3,4", 1, 16, 4, 100, 20);
+            Assert.Throws<UnauthorizedAccessException>(() => m_Reader.ReadFCSData(ref list, ref para));
             MemoryManage.InitMemoryManage(0, 0, 0, 0, 0);
             para = Para("I", "1,2,3,4", 1, 16, 4, 100, 8);
             Assert.Throws<InvalidOperationException>(() => m_Reader.ReadFCSData(ref list, ref para));

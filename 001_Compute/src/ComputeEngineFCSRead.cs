@@ -112,7 +112,9 @@ namespace Compute
             UInt32 positionHigh, positionLow, readSize;
             CalcOffset(readStart, readEnd, m_SystemSize, &positionHigh, &positionLow, offset, &readSize);
             long position = ((long)positionHigh << 32) | positionLow;
-            UInt32 viewSize = (UInt32)Math.Min(CalcSize(readSize, m_SystemSize), (long)GetFileLength() - position);
+            // Rounded up to the system size but not past the file's end, unless the read itself runs
+            // past it, which the mapping then refuses.
+            UInt32 viewSize = (UInt32)Math.Max(readSize, Math.Min(CalcSize(readSize, m_SystemSize), (long)GetFileLength() - position));
             return NativeMethods.MapViewOfFile(m_hFileMapping, positionHigh, positionLow, viewSize);
         }
 
