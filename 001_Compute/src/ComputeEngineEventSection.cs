@@ -32,6 +32,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEngineEventSection()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

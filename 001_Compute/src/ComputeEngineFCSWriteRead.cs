@@ -58,6 +58,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEngineFCSWriteRead()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

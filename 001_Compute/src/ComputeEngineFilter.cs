@@ -28,6 +28,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEngineFilter()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

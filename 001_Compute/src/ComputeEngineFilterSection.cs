@@ -37,6 +37,11 @@ namespace Compute
 			NativeMethods.ReleaseListSection(this.m_ceFilterSection, listSection.GetVector());
 		}
 
+		~ComputeEngineFilterSection()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -32,6 +32,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEngineModelSection()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -43,6 +43,11 @@ namespace Compute
 			this.m_ceNthElementSection = ptr;
 		}
 
+		~ComputeEngineNthElementSection()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -22,6 +22,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEnginePlotViewContour()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -22,6 +22,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEnginePlotViewDensity()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

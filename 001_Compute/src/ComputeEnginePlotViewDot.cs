@@ -22,6 +22,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEnginePlotViewDot()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -22,6 +22,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEnginePlotViewHistogram()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

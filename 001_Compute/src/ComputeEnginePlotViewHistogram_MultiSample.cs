@@ -22,6 +22,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEnginePlotViewHistogram_MultiSample()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

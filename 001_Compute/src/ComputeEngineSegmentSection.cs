@@ -32,6 +32,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEngineSegmentSection()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

@@ -37,6 +37,11 @@ namespace Compute
 			NativeMethods.ReleaseListSectionShare(this.m_ceSignalSection, listSection.GetVector());
 		}
 
+		~ComputeEngineSignalSection()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();

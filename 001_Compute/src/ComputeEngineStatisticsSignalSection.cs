@@ -22,6 +22,11 @@ namespace Compute
 			}
 		}
 
+		~ComputeEngineStatisticsSignalSection()
+		{
+			this.ReleaseOnFinalize();
+		}
+
 		private void ReleaseOnDispose()
 		{
 			this.Destroy();
