@@ -27,7 +27,7 @@ namespace Compute
 			m_ceCoordinateTransformerX = null;
 			// Every axis parameter is passed straight to the native factory, with no range check
 			// here, so screen and world bounds are passed to the engine exactly as given.
-			m_ceCoordinateTransformerX = Module1.emd(screenMin_X, screenMax_X, worldMin_X, worldMax_X, alpha_X, xLog, inScreenX);
+			m_ceCoordinateTransformerX = Module1.CreateCoordinateTransformerX(screenMin_X, screenMax_X, worldMin_X, worldMax_X, alpha_X, xLog, inScreenX);
 		}
 
 		~ComputeEngineCoordinateTransformerX()

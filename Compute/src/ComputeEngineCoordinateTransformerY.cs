@@ -27,7 +27,7 @@ namespace Compute
 			m_ceCoordinateTransformerY = null;
 			// Every axis parameter is passed straight to the native factory, with no range check
 			// here, so screen and world bounds are passed to the engine exactly as given.
-			m_ceCoordinateTransformerY = Module1.eme(screenMin_Y, screenMax_Y, worldMin_Y, worldMax_Y, alpha_Y, xLog, inScreenY);
+			m_ceCoordinateTransformerY = Module1.CreateCoordinateTransformerY(screenMin_Y, screenMax_Y, worldMin_Y, worldMax_Y, alpha_Y, xLog, inScreenY);
 		}
 
 		~ComputeEngineCoordinateTransformerY()

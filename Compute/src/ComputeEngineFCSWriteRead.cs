@@ -19,8 +19,8 @@ namespace Compute
 		/// </summary>
 		private unsafe ICEFCSWriteRead* m_ceFCSWriteRead;
 		private unsafe ICESegmentSection* m_ceSegmentSection;
-		private unsafe std.hv* m_pFileStreamFCS;
-		private unsafe std.hv* m_pFileStreamFCSBak;
+		private unsafe std.fstream* m_pFileStreamFCS;
+		private unsafe std.fstream* m_pFileStreamFCSBak;
 
 		/// <summary>
 		/// Guard for operations that need an open file: throws IOException when no stream pointer

@@ -37,7 +37,7 @@ namespace Compute
 					if (newSection != null)
 					{
 						// The native block is freed only if this initializer throws.
-						section = Module1.eku(newSection);
+						section = Module1.ConstructEventSection(newSection);
 						needDelete = false;
 					}
 					else
@@ -58,7 +58,7 @@ namespace Compute
 				// The signal count is applied only to a section that was successfully created.
 				if (section != null)
 				{
-					Module1.eks(section, signalCount);
+					Module1.AddSignals(section, signalCount);
 				}
 			}
 		}
@@ -75,12 +75,12 @@ namespace Compute
 
 		public unsafe void AddValue(int signalIdx, float addValue)
 		{
-			Module1.ekq(m_pSection, signalIdx, addValue);
+			Module1.AddSignalValue(m_pSection, signalIdx, addValue);
 		}
 
 		public unsafe void InsertSignal(int idxSignal)
 		{
-			Module1.ekp(m_pSection, idxSignal);
+			Module1.InsertSignal(m_pSection, idxSignal);
 		}
 
 		/// <summary>
@@ -88,17 +88,17 @@ namespace Compute
 		/// </summary>
 		public unsafe void InsertSignalRef(int idxSignal, int idxSignalRef, EventSection eventSectionRef)
 		{
-			Module1.eko(m_pSection, idxSignal, idxSignalRef, eventSectionRef.m_pSection);
+			Module1.InsertSignalRef(m_pSection, idxSignal, idxSignalRef, eventSectionRef.m_pSection);
 		}
 
 		public unsafe void RemoveSignal(int idxSignal)
 		{
-			Module1.ekn(m_pSection, idxSignal);
+			Module1.RemoveSignal(m_pSection, idxSignal);
 		}
 
 		public unsafe void RemoveSignalRef(int idxSignal)
 		{
-			Module1.ekm(m_pSection, idxSignal);
+			Module1.RemoveSignalRef(m_pSection, idxSignal);
 		}
 
 		/// <summary>
@@ -109,7 +109,7 @@ namespace Compute
 			ComputeEngine.EventSection* section = this.m_pSection;
 			if (null != section)
 			{
-				Module1.ekl(section);
+				Module1.ReleaseEventSectionShare(section);
 			}
 
 			// Delete runs even when the pointer is null, and the field is cleared afterwards, so a
@@ -123,7 +123,7 @@ namespace Compute
 			ComputeEngine.EventSection* section = this.m_pSection;
 			if (null != section)
 			{
-				Module1.ekk(section);
+				Module1.ReleaseEventSection(section);
 			}
 
 			Module1.delete((void*)m_pSection);

@@ -34,25 +34,25 @@ namespace Compute
 			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
-				return Module1.ekw(m_pSection, index);
+				return Module1.GetFilterFlag(m_pSection, index);
 			}
 
 			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
-				Module1.ekv(m_pSection, index, value);
+				Module1.SetFilterFlag(m_pSection, index, value);
 			}
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool GetFlag(int index)
 		{
-			return Module1.ekw(m_pSection, index);
+			return Module1.GetFilterFlag(m_pSection, index);
 		}
 
 		public unsafe void SetFlag(int index, [MarshalAs(UnmanagedType.U1)] bool flag)
 		{
-			Module1.ekv(m_pSection, index, flag);
+			Module1.SetFilterFlag(m_pSection, index, flag);
 		}
 
 		/// <summary>

@@ -63,7 +63,7 @@ namespace Compute
 		{
 			// Unlike the other section kinds, filter copy uses its own typed native routine with
 			// no BaseSection cast.
-			Module1.ejx(m_pSection, section.m_pSection);
+			Module1.CopyFilterSection(m_pSection, section.m_pSection);
 		}
 	}
 }

@@ -60,7 +60,7 @@ namespace Compute
 		public unsafe void Copy(ModelSectionBase section)
 		{
 			// Both sides are cast to BaseSection, so the source must also hold a non-null section.
-			Module1.ejy((ComputeEngine.BaseSection*)m_pSection, (ComputeEngine.BaseSection*)section.m_pSection);
+			Module1.CopySection((ComputeEngine.BaseSection*)m_pSection, (ComputeEngine.BaseSection*)section.m_pSection);
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace Compute
 				{
 					if (newSection != null)
 					{
-						section = Module1.elf(newSection);
+						section = Module1.ConstructSignalSection(newSection);
 						needDelete = false;
 					}
 					else

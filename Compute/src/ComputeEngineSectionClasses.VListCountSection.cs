@@ -19,11 +19,11 @@ namespace Compute
 		/// <summary>
 		/// Made by the constructor; null once the list is disposed.
 		/// </summary>
-		private unsafe w* m_Vector;
+		private unsafe CountVectorHandle* m_Vector;
 
 		public unsafe VListCountSection()
 		{
-			m_Vector = Module1.ConstructSectionVector((w*)Module1.@new(24UL));
+			m_Vector = Module1.ConstructSectionVector((CountVectorHandle*)Module1.@new(24UL));
 		}
 
 		public unsafe void Add(CountSection section)
@@ -62,13 +62,13 @@ namespace Compute
 		/// </summary>
 		private unsafe void Destroy()
 		{
-			w* ptr = m_Vector;
+			CountVectorHandle* ptr = m_Vector;
 			if (null != ptr)
 			{
-				w* vector = (w*)ptr;
-				Module1.cpj(vector);
+				CountVectorHandle* vector = (CountVectorHandle*)ptr;
+				Module1.DestroyCountVector(vector);
 				Module1.delete((void*)vector);
-				m_Vector = (w*)null;
+				m_Vector = (CountVectorHandle*)null;
 			}
 		}
 
@@ -86,10 +86,10 @@ namespace Compute
 		{
 			// Clear passes the vector unchecked, so it needs a vector that is still alive, unlike
 			// Destroy.
-			Module1.cmf(m_Vector);
+			Module1.ClearCountVector(m_Vector);
 		}
 
-		public unsafe w* GetVector()
+		public unsafe CountVectorHandle* GetVector()
 		{
 			return m_Vector;
 		}

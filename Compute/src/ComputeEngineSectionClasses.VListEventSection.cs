@@ -19,11 +19,11 @@ namespace Compute
 		/// <summary>
 		/// Made by the constructor; null once the list is disposed.
 		/// </summary>
-		private unsafe m* m_Vector;
+		private unsafe EventVectorHandle* m_Vector;
 
 		public unsafe VListEventSection()
 		{
-			m_Vector = Module1.ConstructSectionVector((m*)Module1.@new(24UL));
+			m_Vector = Module1.ConstructSectionVector((EventVectorHandle*)Module1.@new(24UL));
 		}
 
 		public unsafe void Add(EventSection section)
@@ -62,13 +62,13 @@ namespace Compute
 		/// </summary>
 		private unsafe void Destroy()
 		{
-			m* ptr = m_Vector;
+			EventVectorHandle* ptr = m_Vector;
 			if (null != ptr)
 			{
-				m* vector = (m*)ptr;
-				Module1.cns(vector);
+				EventVectorHandle* vector = (EventVectorHandle*)ptr;
+				Module1.DestroyEventVector(vector);
 				Module1.delete((void*)vector);
-				m_Vector = (m*)null;
+				m_Vector = (EventVectorHandle*)null;
 			}
 		}
 
@@ -86,10 +86,10 @@ namespace Compute
 		{
 			// Clear passes the vector unchecked, so it needs a vector that is still alive, unlike
 			// Destroy.
-			Module1.ckm(m_Vector);
+			Module1.ClearEventVector(m_Vector);
 		}
 
-		public unsafe m* GetVector()
+		public unsafe EventVectorHandle* GetVector()
 		{
 			return m_Vector;
 		}

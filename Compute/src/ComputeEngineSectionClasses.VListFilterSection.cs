@@ -19,11 +19,11 @@ namespace Compute
 		/// <summary>
 		/// Made by the constructor; null once the list is disposed.
 		/// </summary>
-		private unsafe s* m_Vector;
+		private unsafe FilterVectorHandle* m_Vector;
 
 		public unsafe VListFilterSection()
 		{
-			m_Vector = Module1.ConstructSectionVector((s*)Module1.@new(24UL));
+			m_Vector = Module1.ConstructSectionVector((FilterVectorHandle*)Module1.@new(24UL));
 		}
 
 		public unsafe void Add(FilterSection section)
@@ -62,13 +62,13 @@ namespace Compute
 		/// </summary>
 		private unsafe void Destroy()
 		{
-			s* ptr = m_Vector;
+			FilterVectorHandle* ptr = m_Vector;
 			if (null != ptr)
 			{
-				s* vector = (s*)ptr;
-				Module1.cov(vector);
+				FilterVectorHandle* vector = (FilterVectorHandle*)ptr;
+				Module1.DestroyFilterVector(vector);
 				Module1.delete((void*)vector);
-				m_Vector = (s*)null;
+				m_Vector = (FilterVectorHandle*)null;
 			}
 		}
 
@@ -86,10 +86,10 @@ namespace Compute
 		{
 			// Clear passes the vector unchecked, so it needs a vector that is still alive, unlike
 			// Destroy.
-			Module1.clq(m_Vector);
+			Module1.ClearFilterVector(m_Vector);
 		}
 
-		public unsafe s* GetVector()
+		public unsafe FilterVectorHandle* GetVector()
 		{
 			return m_Vector;
 		}

@@ -19,11 +19,11 @@ namespace Compute
 		/// <summary>
 		/// Made by the constructor; null once the list is disposed.
 		/// </summary>
-		private unsafe p* m_Vector;
+		private unsafe SignalVectorHandle* m_Vector;
 
 		public unsafe VListSignalSection()
 		{
-			m_Vector = Module1.ConstructSectionVector((p*)Module1.@new(24UL));
+			m_Vector = Module1.ConstructSectionVector((SignalVectorHandle*)Module1.@new(24UL));
 		}
 
 		public unsafe void Add(SignalSection section)
@@ -62,13 +62,13 @@ namespace Compute
 		/// </summary>
 		private unsafe void Destroy()
 		{
-			p* ptr = m_Vector;
+			SignalVectorHandle* ptr = m_Vector;
 			if (null != ptr)
 			{
-				p* vector = (p*)ptr;
-				Module1.cog(vector);
+				SignalVectorHandle* vector = (SignalVectorHandle*)ptr;
+				Module1.DestroySignalVector(vector);
 				Module1.delete((void*)vector);
-				m_Vector = (p*)null;
+				m_Vector = (SignalVectorHandle*)null;
 			}
 		}
 
@@ -86,10 +86,10 @@ namespace Compute
 		{
 			// Clear passes the vector unchecked, so it needs a vector that is still alive, unlike
 			// Destroy.
-			Module1.clb(m_Vector);
+			Module1.ClearSignalVector(m_Vector);
 		}
 
-		public unsafe p* GetVector()
+		public unsafe SignalVectorHandle* GetVector()
 		{
 			return m_Vector;
 		}

@@ -15,7 +15,7 @@ namespace Compute
         /// Decodes place events of par values each from data and appends the event sections they
         /// fill to list. The int-format vectors are null where the file has no int format.
         /// </summary>
-        internal static void ReadFCSData(ICEFCSWriteRead* fcsWriteRead, byte* data, ulong length, m* list, Mode mode, DataType type, bool positiveOrder, int par, int pnB, int place,
+        internal static void ReadFCSData(ICEFCSWriteRead* fcsWriteRead, byte* data, ulong length, EventVectorHandle* list, Mode mode, DataType type, bool positiveOrder, int par, int pnB, int place,
             FloatVectorHandle* parScaling, BoolVectorHandle* logFlag, FloatVectorHandle* logZero, FloatVectorHandle* logZeroScaling, FloatVectorHandle* parRange)
         {
             if (mode != Mode.List || type == DataType.Unknown)
@@ -36,8 +36,8 @@ namespace Compute
             {
                 if (section == null || section->Count == section->Capacity)
                 {
-                    section = Module1.eku((ComputeEngine.EventSection*)New(32));
-                    Module1.eks(section, par);
+                    section = Module1.ConstructEventSection((ComputeEngine.EventSection*)New(32));
+                    Module1.AddSignals(section, par);
                     Module1.AddSectionVector(list, section);
                 }
                 for (int i = 0; i < par; i++, data += valueSize)

@@ -58,7 +58,7 @@ namespace Compute
         internal static int GetModelVectorCapacity(ModelVectorHandle* vector) { return NativeVector.Capacity(vector, sizeof(void*)); }
 
         /// <summary>Gives each listed section's block back, frees the section and empties the list.</summary>
-        internal static void ReleaseListSectionShare(ICESignalSection* signalSection, p* list)
+        internal static void ReleaseListSectionShare(ICESignalSection* signalSection, SignalVectorHandle* list)
         {
             for (ComputeEngine.SignalSection** section = list->First; section < list->Last; section++)
             {
@@ -68,7 +68,7 @@ namespace Compute
             NativeVector.Clear(list);
         }
 
-        internal static void ReleaseListSection(ICEFilterSection* filterSection, s* list)
+        internal static void ReleaseListSection(ICEFilterSection* filterSection, FilterVectorHandle* list)
         {
             for (ComputeEngine.FilterSection** section = list->First; section < list->Last; section++)
             {

@@ -77,11 +77,11 @@ namespace std
     public unsafe struct FloatVectorHandle { public float* First; public float* Last; public float* End; }
     public unsafe struct DoubleVectorHandle { public double* First; public double* Last; public double* End; }
     public unsafe struct BoolVectorHandle { public bool* First; public bool* Last; public bool* End; }
-    public unsafe struct m { public ComputeEngine.EventSection** First; public ComputeEngine.EventSection** Last; public ComputeEngine.EventSection** End; }
-    public unsafe struct s { public ComputeEngine.FilterSection** First; public ComputeEngine.FilterSection** Last; public ComputeEngine.FilterSection** End; }
-    public unsafe struct p { public ComputeEngine.SignalSection** First; public ComputeEngine.SignalSection** Last; public ComputeEngine.SignalSection** End; }
-    public unsafe struct w { public ComputeEngine.CountSection** First; public ComputeEngine.CountSection** Last; public ComputeEngine.CountSection** End; }
+    public unsafe struct EventVectorHandle { public ComputeEngine.EventSection** First; public ComputeEngine.EventSection** Last; public ComputeEngine.EventSection** End; }
+    public unsafe struct FilterVectorHandle { public ComputeEngine.FilterSection** First; public ComputeEngine.FilterSection** Last; public ComputeEngine.FilterSection** End; }
+    public unsafe struct SignalVectorHandle { public ComputeEngine.SignalSection** First; public ComputeEngine.SignalSection** Last; public ComputeEngine.SignalSection** End; }
+    public unsafe struct CountVectorHandle { public ComputeEngine.CountSection** First; public ComputeEngine.CountSection** Last; public ComputeEngine.CountSection** End; }
     public unsafe struct ModelVectorHandle { public ComputeEngine.ModelSection** First; public ComputeEngine.ModelSection** Last; public ComputeEngine.ModelSection** End; }
     public unsafe struct SegmentVectorHandle { public ComputeEngine.SegmentSection** First; public ComputeEngine.SegmentSection** Last; public ComputeEngine.SegmentSection** End; }
-    public struct hv { }
+    public struct fstream { }
 }
