@@ -37,7 +37,7 @@ namespace Tests
         [Fact]
         public void AddAppendsToAnEmptyIntListAndGrowsIt()
         {
-            Module1.Test3();
+            Module1.TestIntList();
             using (VListInt list = new VListInt())
             {
                 for (int i = 1; i <= 10; i++)

@@ -219,10 +219,10 @@ namespace Tests
         [Fact]
         public void SegmentSectionCountCoversTheNeedRoundedUp()
         {
-            Assert.Equal(3, Module1.CalcNeedSegmetSectionCount(1, 60));
-            Assert.Equal(2, Module1.CalcNeedSegmetSectionCount(2, 25));
-            Assert.Equal(1, Module1.CalcNeedSegmetSectionCount(1, 25));
-            Assert.Equal(1, Module1.CalcNeedSegmetSectionCount(0, 0));
+            Assert.Equal(3, Module1.CalcNeedSegmentSectionCount(1, 60));
+            Assert.Equal(2, Module1.CalcNeedSegmentSectionCount(2, 25));
+            Assert.Equal(1, Module1.CalcNeedSegmentSectionCount(1, 25));
+            Assert.Equal(1, Module1.CalcNeedSegmentSectionCount(0, 0));
         }
     }
 }

@@ -20,8 +20,7 @@ namespace Compute
         {
             if (m_CollectData != null)
             {
-                ComputeEngine.CECollectData* collectData = m_CollectData;
-                NativeMethods.Delete(collectData);
+                NativeMethods.Delete(m_CollectData);
 
                 m_CollectData = null;
             }

@@ -16,9 +16,7 @@ public partial class ComputeEngineBinConstructor : IDisposable
     unsafe public ComputeEngineBinConstructor()
     {
         this.m_ceBinConstructor = null;
-        ComputeEngine.ICEBinConstructor* ptr1;
-        ptr1 = Compute.ComputeEngineFactory.CreateBinConstructor();
-        this.m_ceBinConstructor = ptr1;
+        this.m_ceBinConstructor = Compute.ComputeEngineFactory.CreateBinConstructor();
     }
 
     unsafe private void Destroy()

@@ -32,12 +32,12 @@ namespace Compute
         {
             this.m_ceCalculateAlpha = null;
             ComputeEngine.CECalculateAlpha* memory = (ComputeEngine.CECalculateAlpha*)NativeMethods.New(1);
-            ComputeEngine.CECalculateAlpha* ptr1 = null;
+            ComputeEngine.CECalculateAlpha* calculateAlpha = null;
             if (memory != null)
             {
                 try
                 {
-                    ptr1 = NativeMethods.ConstructCalculateAlpha(memory);
+                    calculateAlpha = NativeMethods.ConstructCalculateAlpha(memory);
                 }
                 catch
                 {
@@ -45,7 +45,7 @@ namespace Compute
                     throw;
                 }
             }
-            this.m_ceCalculateAlpha = ptr1;
+            this.m_ceCalculateAlpha = calculateAlpha;
         }
 
         ~ComputeEngineCalculateAlpha()
@@ -76,20 +76,17 @@ namespace Compute
         /// </summary>
         unsafe public double CalculateCustomAlpha(float fMaxScreenValue, float fAlphaScreenValue, double dWorld_Max, [MarshalAs(UnmanagedType.U1)] bool Horizontal)
         {
-            ComputeEngine.CECalculateAlpha* calculateAlpha = this.m_ceCalculateAlpha;
-            return NativeMethods.CalculateCustomAlpha(calculateAlpha, fMaxScreenValue, fAlphaScreenValue, dWorld_Max, Horizontal);
+            return NativeMethods.CalculateCustomAlpha(this.m_ceCalculateAlpha, fMaxScreenValue, fAlphaScreenValue, dWorld_Max, Horizontal);
         }
 
         unsafe public double CalculateHorizontalAlpha(float fMaxScreenValue, float fAlphaScreenValue, double dWorld_Max)
         {
-            ComputeEngine.CECalculateAlpha* calculateAlpha = this.m_ceCalculateAlpha;
-            return NativeMethods.CalculateHorizontalAlpha(calculateAlpha, fMaxScreenValue, fAlphaScreenValue, dWorld_Max);
+            return NativeMethods.CalculateHorizontalAlpha(this.m_ceCalculateAlpha, fMaxScreenValue, fAlphaScreenValue, dWorld_Max);
         }
 
         unsafe public double CalculateVerticalAlpha(float fMaxScreenValue, float fAlphaScreenValue, double dWorld_Max)
         {
-            ComputeEngine.CECalculateAlpha* calculateAlpha = this.m_ceCalculateAlpha;
-            return NativeMethods.CalculateVerticalAlpha(calculateAlpha, fMaxScreenValue, fAlphaScreenValue, dWorld_Max);
+            return NativeMethods.CalculateVerticalAlpha(this.m_ceCalculateAlpha, fMaxScreenValue, fAlphaScreenValue, dWorld_Max);
         }
 
         [HandleProcessCorruptedStateExceptions]

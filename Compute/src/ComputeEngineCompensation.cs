@@ -16,9 +16,7 @@ namespace Compute
         unsafe public ComputeEngineCompensation()
         {
             this.m_ceCompensation = null;
-            ComputeEngine.ICECompensation* ptr1;
-            ptr1 = Compute.ComputeEngineFactory.CreateCECompensation();
-            this.m_ceCompensation = ptr1;
+            this.m_ceCompensation = Compute.ComputeEngineFactory.CreateCECompensation();
         }
 
         unsafe private void Destroy()

@@ -36,14 +36,12 @@ namespace Compute
         /// </summary>
         unsafe public double LinearConvertToAsinh(double linearData, double alpha)
         {
-            ComputeEngine.CEConvertLinearAndLog* convertLinearAndLog = this.m_ceConvertLinearAndLog;
-            return NativeMethods.LinearConvertToAsinh(convertLinearAndLog, linearData, alpha);
+            return NativeMethods.LinearConvertToAsinh(this.m_ceConvertLinearAndLog, linearData, alpha);
         }
 
         unsafe public double AsinhConvertToLinear(double logData, double alpha)
         {
-            ComputeEngine.CEConvertLinearAndLog* convertLinearAndLog = this.m_ceConvertLinearAndLog;
-            return NativeMethods.AsinhConvertToLinear(convertLinearAndLog, logData, alpha);
+            return NativeMethods.AsinhConvertToLinear(this.m_ceConvertLinearAndLog, logData, alpha);
         }
 
         /// <summary>
@@ -51,14 +49,12 @@ namespace Compute
         /// </summary>
         unsafe public double LinearConvertToLog10(double dLinearData)
         {
-            ComputeEngine.CEConvertLinearAndLog* convertLinearAndLog = this.m_ceConvertLinearAndLog;
-            return NativeMethods.LinearConvertToLog10(convertLinearAndLog, dLinearData);
+            return NativeMethods.LinearConvertToLog10(this.m_ceConvertLinearAndLog, dLinearData);
         }
 
         unsafe public double Log10ConvertToLinear(double dLogData)
         {
-            ComputeEngine.CEConvertLinearAndLog* convertLinearAndLog = this.m_ceConvertLinearAndLog;
-            return NativeMethods.Log10ConvertToLinear(convertLinearAndLog, dLogData);
+            return NativeMethods.Log10ConvertToLinear(this.m_ceConvertLinearAndLog, dLogData);
         }
 
         /// <summary>

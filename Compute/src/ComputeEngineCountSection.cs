@@ -18,9 +18,7 @@ namespace Compute
             this.m_ceCountSection = null;
             if (this.m_ceCountSection == null)
             {
-                ComputeEngine.ICECountSection* ptr1;
-                ptr1 = Compute.ComputeEngineFactory.CreateCECountSection();
-                this.m_ceCountSection = ptr1;
+                this.m_ceCountSection = Compute.ComputeEngineFactory.CreateCECountSection();
             }
         }
 

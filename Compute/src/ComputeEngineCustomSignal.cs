@@ -17,9 +17,7 @@ namespace Compute
             this.m_ceCustomSignal = null;
             if (this.m_ceCustomSignal == null)
             {
-                ComputeEngine.ICECustomSignal* ptr1;
-                ptr1 = Compute.ComputeEngineFactory.CreateCECustomSignal();
-                this.m_ceCustomSignal = ptr1;
+                this.m_ceCustomSignal = Compute.ComputeEngineFactory.CreateCECustomSignal();
             }
         }
 

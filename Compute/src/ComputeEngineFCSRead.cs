@@ -129,14 +129,12 @@ namespace Compute
             // The mapping is closed before the file handle it was created from.
             if (m_hFileMapping != null)
             {
-                void* fileMapping = m_hFileMapping;
-                NativeMethods.CloseHandle(fileMapping);
+                NativeMethods.CloseHandle(m_hFileMapping);
                 m_hFileMapping = null;
             }
             if (m_hFile != null)
             {
-                void* file = m_hFile;
-                NativeMethods.CloseHandle(file);
+                NativeMethods.CloseHandle(m_hFile);
                 m_hFile = null;
             }
         }
@@ -163,13 +161,13 @@ namespace Compute
         /// 32-bit halves. For example, start 5000, end 9000 and size 4096 give position 4096,
         /// offset 904 and read size 4904.
         /// </summary>
-        unsafe private void CalcOffset(long readStart, long readEnd, UInt32 systemSize, UInt32* positionHigh, UInt32* postionLow, UInt32* offset, UInt32* readSize)
+        unsafe private void CalcOffset(long readStart, long readEnd, UInt32 systemSize, UInt32* positionHigh, UInt32* positionLow, UInt32* offset, UInt32* readSize)
         {
             long temporary;
             if (readStart % systemSize == 0)
             {
                 *positionHigh = (UInt32)((readStart >> 32) & 0xFFFFFFFFU);
-                *postionLow = (UInt32)((readStart >> 0) & 0xFFFFFFFFU);
+                *positionLow = (UInt32)((readStart >> 0) & 0xFFFFFFFFU);
                 *offset = 0;
                 *readSize = (UInt32)(readEnd - readStart);
             }
@@ -179,7 +177,7 @@ namespace Compute
                 // inside the mapped view.
                 temporary = (readStart / systemSize) * systemSize;
                 *positionHigh = (UInt32)(temporary >> 32);
-                *postionLow = (UInt32)(temporary >> 0);
+                *positionLow = (UInt32)(temporary >> 0);
                 // The read size covers the offset bytes as well, so the view still reaches
                 // readEnd.
                 temporary = readStart - temporary;

@@ -25,22 +25,22 @@ namespace Compute
 
 		public unsafe ComputeEngineNthElementSection()
 		{
-			CENthElementSection* ptr;
+			CENthElementSection* section;
 			this.m_ceNthElementSection = null;
 			// Allocates 4 bytes of raw native memory, then constructs the section in place in that
 			// memory.
-			CENthElementSection* ptr2 = (CENthElementSection*)UnmanagedMethods.@new(4ul);
+			CENthElementSection* memory = (CENthElementSection*)UnmanagedMethods.@new(4ul);
 			// If the allocation returns null, the wrapper keeps a null pointer instead of
 			// constructing.
-			if (ptr2 != null)
+			if (memory != null)
 			{
-				ptr = UnmanagedMethods.ConstructNthElementSection(ptr2);
+				section = UnmanagedMethods.ConstructNthElementSection(memory);
 			}
 			else
 			{
-				ptr = null;
+				section = null;
 			}
-			this.m_ceNthElementSection = ptr;
+			this.m_ceNthElementSection = section;
 		}
 
 		~ComputeEngineNthElementSection()

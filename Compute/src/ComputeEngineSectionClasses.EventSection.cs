@@ -50,7 +50,7 @@ namespace Compute
 				{
 					if (needDelete)
 					{
-						Module1.delete((void*)newSection);
+						Module1.delete(newSection);
 					}
 				}
 
@@ -114,8 +114,8 @@ namespace Compute
 
 			// Delete runs even when the pointer is null, and the field is cleared afterwards, so a
 			// second call finds null.
-			Module1.delete((void*)m_pSection);
-			this.m_pSection = (ComputeEngine.EventSection*)null;
+			Module1.delete(m_pSection);
+			this.m_pSection = null;
 		}
 
 		public unsafe void Release()
@@ -126,10 +126,10 @@ namespace Compute
 				Module1.ReleaseEventSection(section);
 			}
 
-			Module1.delete((void*)m_pSection);
+			Module1.delete(m_pSection);
 			// Delete runs even when the pointer is null, and the field is cleared afterwards, so a
 			// second call finds null.
-			this.m_pSection = (ComputeEngine.EventSection*)null;
+			this.m_pSection = null;
 		}
 
 		/// <summary>

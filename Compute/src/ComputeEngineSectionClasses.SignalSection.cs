@@ -43,7 +43,7 @@ namespace Compute
 					// section takes over the block.
 					if (needDelete)
 					{
-						Module1.delete((void*)newSection);
+						Module1.delete(newSection);
 					}
 				}
 

@@ -62,13 +62,12 @@ namespace Compute
 		/// </summary>
 		private unsafe void Destroy()
 		{
-			CountVectorHandle* ptr = m_Vector;
-			if (null != ptr)
+			CountVectorHandle* vector = m_Vector;
+			if (null != vector)
 			{
-				CountVectorHandle* vector = (CountVectorHandle*)ptr;
 				Module1.DestroyCountVector(vector);
-				Module1.delete((void*)vector);
-				m_Vector = (CountVectorHandle*)null;
+				Module1.delete(vector);
+				m_Vector = null;
 			}
 		}
 

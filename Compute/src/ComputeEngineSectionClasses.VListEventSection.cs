@@ -62,13 +62,12 @@ namespace Compute
 		/// </summary>
 		private unsafe void Destroy()
 		{
-			EventVectorHandle* ptr = m_Vector;
-			if (null != ptr)
+			EventVectorHandle* vector = m_Vector;
+			if (null != vector)
 			{
-				EventVectorHandle* vector = (EventVectorHandle*)ptr;
 				Module1.DestroyEventVector(vector);
-				Module1.delete((void*)vector);
-				m_Vector = (EventVectorHandle*)null;
+				Module1.delete(vector);
+				m_Vector = null;
 			}
 		}
 

@@ -62,13 +62,12 @@ namespace Compute
 		/// </summary>
 		private unsafe void Destroy()
 		{
-			FilterVectorHandle* ptr = m_Vector;
-			if (null != ptr)
+			FilterVectorHandle* vector = m_Vector;
+			if (null != vector)
 			{
-				FilterVectorHandle* vector = (FilterVectorHandle*)ptr;
 				Module1.DestroyFilterVector(vector);
-				Module1.delete((void*)vector);
-				m_Vector = (FilterVectorHandle*)null;
+				Module1.delete(vector);
+				m_Vector = null;
 			}
 		}
 

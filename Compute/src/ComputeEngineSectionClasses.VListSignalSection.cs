@@ -62,13 +62,12 @@ namespace Compute
 		/// </summary>
 		private unsafe void Destroy()
 		{
-			SignalVectorHandle* ptr = m_Vector;
-			if (null != ptr)
+			SignalVectorHandle* vector = m_Vector;
+			if (null != vector)
 			{
-				SignalVectorHandle* vector = (SignalVectorHandle*)ptr;
 				Module1.DestroySignalVector(vector);
-				Module1.delete((void*)vector);
-				m_Vector = (SignalVectorHandle*)null;
+				Module1.delete(vector);
+				m_Vector = null;
 			}
 		}
 

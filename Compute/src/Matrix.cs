@@ -28,14 +28,14 @@ namespace Compute
         unsafe public Matrix(int rowNum, int columnNum)
         {
             ComputeEngine.CEMatrix* memory = (ComputeEngine.CEMatrix*)NativeMethods.New(16);
-            ComputeEngine.CEMatrix* ptr1 = null;
+            ComputeEngine.CEMatrix* newMatrix = null;
             if (memory != null)
             {
                 try
                 {
                     // If construction throws, the block is freed and the exception goes on, so a
                     // half-built matrix is never kept.
-                    ptr1 = NativeMethods.ConstructMatrix(memory, rowNum, columnNum);
+                    newMatrix = NativeMethods.ConstructMatrix(memory, rowNum, columnNum);
                 }
                 catch
                 {
@@ -43,18 +43,18 @@ namespace Compute
                     throw;
                 }
             }
-            this.m_ceMatrix = ptr1;
+            this.m_ceMatrix = newMatrix;
         }
 
         unsafe public Matrix()
         {
             ComputeEngine.CEMatrix* memory = (ComputeEngine.CEMatrix*)NativeMethods.New(16);
-            ComputeEngine.CEMatrix* ptr1 = null;
+            ComputeEngine.CEMatrix* newMatrix = null;
             if (memory != null)
             {
                 try
                 {
-                    ptr1 = NativeMethods.ConstructMatrix(memory);
+                    newMatrix = NativeMethods.ConstructMatrix(memory);
                 }
                 catch
                 {
@@ -62,7 +62,7 @@ namespace Compute
                     throw;
                 }
             }
-            this.m_ceMatrix = ptr1;
+            this.m_ceMatrix = newMatrix;
         }
 
 
@@ -73,12 +73,12 @@ namespace Compute
         unsafe internal Matrix(ComputeEngine.CEMatrix* matrix)
         {
             ComputeEngine.CEMatrix* memory = (ComputeEngine.CEMatrix*)NativeMethods.New(16);
-            ComputeEngine.CEMatrix* ptr1 = null;
+            ComputeEngine.CEMatrix* newMatrix = null;
             if (memory != null)
             {
                 try
                 {
-                    ptr1 = NativeMethods.ConstructMatrix(memory, matrix);
+                    newMatrix = NativeMethods.ConstructMatrix(memory, matrix);
                 }
                 catch
                 {
@@ -86,7 +86,7 @@ namespace Compute
                     throw;
                 }
             }
-            this.m_ceMatrix = ptr1;
+            this.m_ceMatrix = newMatrix;
         }
 
         /// <summary>
@@ -106,13 +106,11 @@ namespace Compute
         {
             get
             {
-                ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-                return NativeMethods.GetMatrixRow(matrix);
+                return NativeMethods.GetMatrixRow(this.m_ceMatrix);
             }
             set
             {
-                ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-                NativeMethods.SetMatrixRow(matrix, value);
+                NativeMethods.SetMatrixRow(this.m_ceMatrix, value);
             }
         }
 
@@ -120,13 +118,11 @@ namespace Compute
         {
             get
             {
-                ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-                return NativeMethods.GetMatrixColumn(matrix);
+                return NativeMethods.GetMatrixColumn(this.m_ceMatrix);
             }
             set
             {
-                ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-                NativeMethods.SetMatrixColumn(matrix, value);
+                NativeMethods.SetMatrixColumn(this.m_ceMatrix, value);
             }
         }
 
@@ -138,8 +134,7 @@ namespace Compute
         {
             get
             {
-                ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-                return NativeMethods.GetMatrixData(matrix);
+                return NativeMethods.GetMatrixData(this.m_ceMatrix);
             }
         }
 
@@ -161,20 +156,17 @@ namespace Compute
 
         unsafe public double GetValue(int iRow, int iCol)
         {
-            ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-            return NativeMethods.GetMatrixValue(matrix, iRow, iCol);
+            return NativeMethods.GetMatrixValue(this.m_ceMatrix, iRow, iCol);
         }
 
         unsafe public void SetValue(int iRow, int iCol, double dataValue)
         {
-            ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-            NativeMethods.SetMatrixValue(matrix, iRow, iCol, dataValue);
+            NativeMethods.SetMatrixValue(this.m_ceMatrix, iRow, iCol, dataValue);
         }
 
         unsafe public void InitMatrix(int rowNum, int columnNum)
         {
-            ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-            NativeMethods.InitMatrix(matrix, rowNum, columnNum);
+            NativeMethods.InitMatrix(this.m_ceMatrix, rowNum, columnNum);
         }
 
         /// <summary>
@@ -183,26 +175,22 @@ namespace Compute
         [return: MarshalAs(UnmanagedType.U1)] 
         unsafe public bool IsCanDeterminant()
         {
-            ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-            return NativeMethods.IsCanDeterminant(matrix);
+            return NativeMethods.IsCanDeterminant(this.m_ceMatrix);
         }
 
         unsafe public double Determinant()
         {
-            ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-            return NativeMethods.Determinant(matrix);
+            return NativeMethods.Determinant(this.m_ceMatrix);
         }
 
         unsafe public void Zero()
         {
-            ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-            NativeMethods.ZeroMatrix(matrix);
+            NativeMethods.ZeroMatrix(this.m_ceMatrix);
         }
 
         unsafe public void Identity()
         {
-            ComputeEngine.CEMatrix* matrix = this.m_ceMatrix;
-            NativeMethods.IdentityMatrix(matrix);
+            NativeMethods.IdentityMatrix(this.m_ceMatrix);
         }
 
     [HandleProcessCorruptedStateExceptions]

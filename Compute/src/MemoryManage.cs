@@ -18,7 +18,7 @@ namespace Compute
 		/// <summary>
 		/// Handle that can keep a callback delegate alive while native code holds a pointer to it.
 		/// </summary>
-		private static GCHandle m_gcHandlOfCallbackDelegate;
+		private static GCHandle m_gcHandleOfCallbackDelegate;
 
 		public MemoryManage()
 		{

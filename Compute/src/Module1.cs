@@ -2,7 +2,7 @@ using Compute;
 
 internal partial class Module1
 {
-    internal static void Test3()
+    internal static void TestIntList()
     {
         new VListInt().Add(1);
     }
@@ -11,7 +11,7 @@ internal partial class Module1
     /// Returns the number of segment sections needed to hold signalSize * signalCount * place,
     /// rounded up and never below 1. For example, a section size of 100 and a need of 250 gives 3.
     /// </summary>
-    internal static int CalcNeedSegmetSectionCount(int signalCount, int place)
+    internal static int CalcNeedSegmentSectionCount(int signalCount, int place)
     {
         int signalSize = GetSignalSize();
         int sectionSize = GetSegmentSectionSize();

@@ -140,24 +140,21 @@ namespace Compute
 		/// </summary>
 		public void Release(ComputeEngineSignalSection ceSignalSection, ComputeEngineFilterSection ceFilterSection)
 		{
-			VListFilterSection vListFilterSection = this.m_ShowEventFilter;
-			if (vListFilterSection != null)
+			if (this.m_ShowEventFilter != null)
 			{
-				ceFilterSection.ReleaseListSection(vListFilterSection);
+				ceFilterSection.ReleaseListSection(this.m_ShowEventFilter);
 				this.m_ShowEventFilter = null;
 			}
-			VListSignalSection vListSignalSection = this.m_ListSignal_X;
-			if (vListSignalSection != null)
+			if (this.m_ListSignal_X != null)
 			{
 				// X and Y use the shared release, unlike the filter list, which uses the plain
 				// release.
-				ceSignalSection.ReleaseListSectionShare(vListSignalSection);
+				ceSignalSection.ReleaseListSectionShare(this.m_ListSignal_X);
 				this.m_ListSignal_X = null;
 			}
-			VListSignalSection vListSignalSection2 = this.m_ListSignal_Y;
-			if (vListSignalSection2 != null)
+			if (this.m_ListSignal_Y != null)
 			{
-				ceSignalSection.ReleaseListSectionShare(vListSignalSection2);
+				ceSignalSection.ReleaseListSectionShare(this.m_ListSignal_Y);
 				this.m_ListSignal_Y = null;
 			}
 		}

@@ -32,14 +32,14 @@ namespace Compute
         unsafe public VListInt(int capacity)
         {
             std.IntVectorHandle* memory = (std.IntVectorHandle*)NativeMethods.New(24);
-            std.IntVectorHandle* ptr1 = null;
+            std.IntVectorHandle* vector = null;
             if (memory != null)
             {
                 try
                 {
                     // If construction throws, the block is freed before rethrowing so no memory
                     // leaks.
-                    ptr1 = NativeMethods.ConstructIntVector(memory, (ulong)capacity);
+                    vector = NativeMethods.ConstructIntVector(memory, (ulong)capacity);
                 }
                 catch
                 {
@@ -47,7 +47,7 @@ namespace Compute
                     throw;
                 }
             }
-            m_Vector = ptr1;
+            m_Vector = vector;
         }
 
         public VListInt() : this(0)
@@ -133,12 +133,12 @@ namespace Compute
         unsafe public VListFloat(int capacity)
         {
             std.FloatVectorHandle* memory = (std.FloatVectorHandle*)NativeMethods.New(24);
-            std.FloatVectorHandle* ptr1 = null;
+            std.FloatVectorHandle* vector = null;
             if (memory != null)
             {
                 try
                 {
-                    ptr1 = NativeMethods.ConstructFloatVector(memory, (ulong)capacity);
+                    vector = NativeMethods.ConstructFloatVector(memory, (ulong)capacity);
                 }
                 catch
                 {
@@ -146,7 +146,7 @@ namespace Compute
                     throw;
                 }
             }
-            m_Vector = ptr1;
+            m_Vector = vector;
         }
 
         ~VListFloat()
@@ -215,12 +215,12 @@ namespace Compute
         unsafe public VListDouble(int capacity)
         {
             std.DoubleVectorHandle* memory = (std.DoubleVectorHandle*)NativeMethods.New(24);
-            std.DoubleVectorHandle* ptr1 = null;
+            std.DoubleVectorHandle* vector = null;
             if (memory != null)
             {
                 try
                 {
-                    ptr1 = NativeMethods.ConstructDoubleVector(memory, (ulong)capacity);
+                    vector = NativeMethods.ConstructDoubleVector(memory, (ulong)capacity);
                 }
                 catch
                 {
@@ -228,7 +228,7 @@ namespace Compute
                     throw;
                 }
             }
-            m_Vector = ptr1;
+            m_Vector = vector;
         }
 
         ~VListDouble()
@@ -282,13 +282,13 @@ namespace Compute
         unsafe public VListBool()
         {
             std.BoolVectorHandle* memory = (std.BoolVectorHandle*)NativeMethods.New(32);
-            std.BoolVectorHandle* ptr1 = null;
+            std.BoolVectorHandle* vector = null;
             if (memory != null)
             {
                 try
                 {
                     // If construction throws, the block is freed and the exception goes on.
-                    ptr1 = NativeMethods.ConstructBoolVector(memory);
+                    vector = NativeMethods.ConstructBoolVector(memory);
                 }
                 catch
                 {
@@ -296,7 +296,7 @@ namespace Compute
                     throw;
                 }
             }
-            m_Vector = ptr1;
+            m_Vector = vector;
         }
 
         unsafe public VListBool(int capacity)
